@@ -1,8 +1,7 @@
-using elveTra;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
+using static Utils;
 
 /// <summary>
 /// Map node for one level. It shows earned stars, draws dotted paths to the levels listed in next,

@@ -1,7 +1,5 @@
-using Assets.Scripts.Utils;
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
 
 /// <summary>
 /// Counts down to the next credit refill on the out-of-credits popup. When time runs out it grants
@@ -46,7 +44,7 @@ public class OutOfCreditsTimer : MonoBehaviour
         if (loop)
         {
             int timeUntilCredits = GameData.GetTimeUntilCredits();
-            string newTime = Utils.Utils.FormatTime(timeUntilCredits);
+            string newTime = Utils.FormatTime(timeUntilCredits);
 
             // The work runs only when the formatted time changes, at most about once per displayed
             // unit.

@@ -1,4 +1,3 @@
-using Assets.Scripts.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -27,7 +26,7 @@ public class PlayerHud : MonoBehaviour
     {
         // The screen-size threshold of 6 picks the layout. The other variant deactivates itself in
         // Awake, before Start would subscribe to events.
-        if (Utils.Utils.GetScreenSize() < 6)
+        if (Utils.GetScreenSize() < 6)
         {
             if (transform.name.Equals("GameStatusTablet"))
             {
@@ -57,7 +56,7 @@ public class PlayerHud : MonoBehaviour
         Invoke("RefreshCounter", 1f);
         transform.Search("StarCounterTotal").GetComponent<Text>().text = "/ " + targetCollectables;
         timeCounterText = transform.Search("TimeCounter").GetComponent<Text>();
-        transform.Search("TimeCounterTotal").GetComponent<Text>().text = "/ " + Utils.Utils.FormatTime(totalTime);
+        transform.Search("TimeCounterTotal").GetComponent<Text>().text = "/ " + Utils.FormatTime(totalTime);
 
         levelNameText = GameObject.Find("LevelNameText").transform.GetComponent <Text>();
         levelNameText.text = levelinfo.GetName();
@@ -139,7 +138,7 @@ public class PlayerHud : MonoBehaviour
             // The timer shows nothing until StartTimeCount is called. GetTime truncates to whole
             // seconds.
             timecount = Time.time - starttime;
-            string newTime = Utils.Utils.FormatTime(timecount);
+            string newTime = Utils.FormatTime(timecount);
             if (!timeCounterText.text.Equals(newTime))
             {
                 timeCounterText.text = newTime;

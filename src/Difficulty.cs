@@ -1,0 +1,8 @@
+/// <summary>
+/// Game difficulty; LevelConfig keeps the chosen one.
+/// </summary>
+public enum Difficulty
+{
+    NORMAL,
+    EASY
+}
