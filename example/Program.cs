@@ -60,7 +60,10 @@ public static class Program {
 		GameObject go;
 		switch (w[0]) {
 		case "touch":
-			go = Named(w[1]);
+			go = GameObject.Find(w[1]);
+			if (go == null) {
+				return "no active object named " + w[1];
+			}
 			if (Camera.main == null) {
 				return "no main camera";
 			}
@@ -163,6 +166,9 @@ public static class Program {
 		if (c is SpriteRenderer sprite) {
 			return " " + sprite.color + (sprite.enabled ? "" : " disabled");
 		}
+		if (c is Renderer renderer) {
+			return " material " + renderer.material.color + (renderer.enabled ? "" : " disabled");
+		}
 		if (c is Behaviour behaviour && !behaviour.enabled) {
 			return " disabled";
 		}
@@ -181,7 +187,8 @@ public static class Program {
 	}
 
 	/// <summary>
-	/// The argument as the receiving method takes it (string, number, bool or enum).
+	/// The argument as the receiving method takes it (string, number, bool, enum, or a vector
+	/// written X,Y[,Z]).
 	/// </summary>
 	static object Argument(GameObject go, string method, string arg) {
 		foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>()) {
@@ -190,6 +197,10 @@ public static class Program {
 					.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1);
 				if (mi != null) {
 					Type p = mi.GetParameters()[0].ParameterType;
+					if (p == typeof(Vector3)) {
+						float[] xyz = arg.Split(',').Select(Number).ToArray();
+						return new Vector3(xyz[0], xyz[1], xyz.Length > 2 ? xyz[2] : 0);
+					}
 					return p.IsEnum ? Enum.Parse(p, arg, true) : Convert.ChangeType(arg, p, CultureInfo.InvariantCulture);
 				}
 			}

@@ -17,13 +17,13 @@ public static class Scenes {
 		Engine.RegisterScene("Wellcome", Wellcome);
 		Engine.RegisterScene("LevelSelectionN", () => Map(1));
 		Engine.RegisterScene("LevelSelectionMundo2", () => Map(2));
-		Engine.RegisterScene("Intro", () => Level("Intro", "Intro"));
+		Engine.RegisterScene("Intro", () => Level("Intro"));
 		foreach (string level in LevelConfig.GetAllLevels()) {
 			string name = level;
-			Engine.RegisterScene(name, () => Level(name, name));
+			Engine.RegisterScene(name, () => Level(name));
 			string easy = EasyVersion(name);
 			if (easy != null) {
-				Engine.RegisterScene(easy, () => Level(name, easy));
+				Engine.RegisterScene(easy, () => Level(name));
 			}
 		}
 		Engine.RegisterScene("AdOrWaitPopUp", AdOrWaitPopUp);
@@ -39,7 +39,8 @@ public static class Scenes {
 		Engine.RegisterPrefab("Spore", () => Shot("Spore", typeof(Spore)));
 		Engine.RegisterPrefab("Bullet", () => Shot("Bullet", typeof(Bullet)));
 		Engine.RegisterPrefab("EstrellaFugaz", () => Obj("EstrellaFugaz", null, 0, 0, typeof(SpriteRenderer), typeof(EstrellaFugaz)));
-		foreach (string name in new[] { "ExplosionCruzRoja", "ExplosionCruzAzul", "ExplosionTrianguloAmarillo", "ExplosionTrianguloAzul", "ExplosionTrianguloRojo", "PropulsorExplosion" }) {
+		foreach (string name in new[] { "ExplosionCruzRoja", "ExplosionCruzAzul", "ExplosionTrianguloAmarillo",
+				"ExplosionTrianguloAzul", "ExplosionTrianguloRojo", "PropulsorExplosion" }) {
 			string n = name;
 			Engine.RegisterPrefab(n, () => Obj(n, null, 0, 0, typeof(ParticleSystem)));
 		}
@@ -163,11 +164,11 @@ public static class Scenes {
 	}
 
 	/// <summary>
-	/// Every level, by the level it plays (scene is its own name or its easy version's): planets,
-	/// the player, the camera rig with the pause and end menus, the HUD in both sizes, the temple
-	/// doors, the background, LevelComplete (inactive) and LevelSpecifics.
+	/// Every level's scene and its easy version's: planets, the player, the camera rig with the
+	/// pause and end menus, the HUD in both sizes, the temple doors, the background, LevelComplete
+	/// (inactive) and LevelSpecifics.
 	/// </summary>
-	static void Level(string level, string scene) {
+	static void Level(string level) {
 		Common();
 		bool platform = level.Equals("LevelP1");
 		bool world2 = Array.IndexOf(LevelConfig.GetAllLevelsWorld(2), level) >= 0;
@@ -179,12 +180,13 @@ public static class Scenes {
 		specifics.startInMasive = level.Equals("BonusR");
 		specifics.desactivaParticulas = level.Equals("ExpFire");
 
-		// Planets 23 apart, in each other's pull; on the platform level they hang above the run.
-		float py = platform ? 24 : 0;
-		Planet("Planeta1", 0, py, 8);
-		Planet("Planeta2", 22, py + 8, 6);
-		Planet("Planeta3", 44, py - 2, 10);
-		GameObject player = Obj("Player", null, 0, platform ? -6 : 4.6f, typeof(Rigidbody), typeof(SphereCollider), typeof(SpriteRenderer),
+		// Planets big enough to fly off, within reach of each other; on the platform level they
+		// hang above the run.
+		float py = platform ? 30 : 0;
+		Planet("Planeta1", 0, py, 16);
+		Planet("Planeta2", 26, py + 10, 12);
+		Planet("Planeta3", 52, py - 2, 20);
+		GameObject player = Obj("Player", null, 0, platform ? -6 : 8.6f, typeof(Rigidbody), typeof(SphereCollider), typeof(SpriteRenderer),
 			platform ? typeof(PlayerPlatformer) : typeof(Player));
 		player.tag = Tag.PLAYER;
 		Obj("Trail", player.transform, 0, 0, typeof(TrailRenderer), typeof(TrailLayer));
@@ -193,9 +195,9 @@ public static class Scenes {
 			ground.tag = Tag.GROUND;
 			ground.GetComponent<BoxCollider>().size = new Vector3(160, 2, 2);
 		}
-		Obj("Templo_entrada", null, -3, platform ? -8 : 3.5f, typeof(SpriteRenderer), typeof(Animator));
-		Obj("Templo_salida", null, platform ? 120 : 44, platform ? -8 : 3.5f, typeof(SpriteRenderer));
-		Pita pita = Obj("Pita", null, 22, py + 12).AddComponent<Pita>();
+		Obj("Templo_entrada", null, platform ? -3 : -5.5f, platform ? -8 : 6.5f, typeof(SpriteRenderer), typeof(Animator));
+		Obj("Templo_salida", null, platform ? 120 : 52, platform ? -8 : 8.5f, typeof(SpriteRenderer));
+		Pita pita = Obj("Pita", null, 26, py + 17).AddComponent<Pita>();
 		for (int i = 1; i <= 3; i++) {
 			Sprite("PitaHoja" + i, pita.transform, i - 2, 1).SetActive(false);
 		}
@@ -206,11 +208,11 @@ public static class Scenes {
 			Obj("CameraZoom", null, 0, 0, typeof(CameraZoom));
 		}
 		if (level.Equals("ExpFire")) {
-			Obj("Fuego", Obj("Llama", null, 10, 0).transform, 0, 0, typeof(ParticleSystem));
-			Obj("Fuego", Obj("Spikes", null, 30, 6).transform, 0, 0, typeof(ParticleSystem));
+			Obj("Fuego", Obj("Llama", null, 8, 3).transform, 0, 0, typeof(ParticleSystem));
+			Obj("Fuego", Obj("Spikes", null, 26, 16).transform, 0, 0, typeof(ParticleSystem));
 		}
 		if (level.Equals("Dragon")) {
-			Obj("Boss", null, 70, 20, typeof(SpriteRenderer), typeof(BossTarget)).tag = "Boss";
+			Obj("Boss", null, 80, 20, typeof(SpriteRenderer), typeof(BossTarget)).tag = "Boss";
 		}
 
 		GameObject background = Obj("Background", null, 0, 0, typeof(Background));
@@ -271,7 +273,7 @@ public static class Scenes {
 		Label("TimerToCreditsLText", popup, 0, 6, "");
 		Label("CreditText", popup, 0, 8, "");
 		Img("HemeraInactiva", popup, -4, 0);
-		GameObject activa = UiButton("HemeraActiva", popup, 4, 0);
+		GameObject activa = Obj("HemeraActiva", popup, 4, 0, typeof(RectTransform), typeof(Image), typeof(Button));
 		activa.GetComponent<Image>().enabled = false;
 		activa.GetComponent<Button>().interactable = false;
 		GameObject reward = Obj("RewardButton", popup, 0, -4, typeof(RectTransform), typeof(Image), typeof(Button), typeof(RewardButton));

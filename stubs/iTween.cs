@@ -29,7 +29,7 @@ public class iTween : MonoBehaviour
     Vector3 from, to;
     float time, delay, elapsed;
     EaseType easeType;
-    bool started, done;
+    bool begun, done;
 
     /// <summary>
     /// Pairs of key and value; keys match without case.
@@ -159,9 +159,9 @@ public class iTween : MonoBehaviour
             return;
         }
         // The start value is taken when the delay is over.
-        if (!started)
+        if (!begun)
         {
-            started = true;
+            begun = true;
             from = Current();
         }
         float t = time > 0f ? Mathf.Clamp01((elapsed - delay) / time) : 1f;

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -13,6 +15,28 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
+	/// <summary>The game's static fields as at start, set back before each test as in a new process.</summary>
+	static readonly Dictionary<FieldInfo, object> initial = new[] { typeof(Config), typeof(GameData), typeof(LevelConfig), typeof(GameCenterUtils), typeof(SocialUtils) }
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+
+	/// <summary>Every web request goes through a proxy on this machine, where BannerTests serves the messages.</summary>
+	protected static readonly int ProxyPort = FreePort();
+
+	static GameTest()
+	{
+		System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + ProxyPort);
+	}
+
+	static int FreePort()
+	{
+		var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return port;
+	}
+
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;
 
@@ -21,9 +45,7 @@ public abstract class GameTest : IDisposable
 		Console.SetOut(output);
 		Engine.Reset();
 		Utils.DestroyUtils();
-		// Static fields back to their initial values, as in a new process.
-		foreach (Type type in new[] { typeof(Config), typeof(GameData), typeof(LevelConfig) }) type.TypeInitializer.Invoke(null, null);
-		typeof(GameCenterUtils).GetField("yaHePreguntadoNoMolestar", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		foreach (var field in initial) field.Key.SetValue(null, field.Value);
 		Scenes.Register();
 	}
 
