@@ -21,7 +21,7 @@ public static class Scenes {
 		foreach (string level in LevelConfig.GetAllLevels()) {
 			string name = level;
 			Engine.RegisterScene(name, () => Level(name));
-			string easy = EasyVersion(name);
+			string easy = LevelConfig.GetLevelInfo(name).GetEasyVersion();
 			if (easy != null) {
 				Engine.RegisterScene(easy, () => Level(name));
 			}
@@ -243,7 +243,7 @@ public static class Scenes {
 		Button("END_BACK", MenuButton.MenuButtonType.BACK, endButtons, 3, -4, 2);
 		endButtons.gameObject.SetActive(false);
 		if (level.Equals("Intro")) {
-			Button("Continuar", MenuButton.MenuButtonType.TUTORIAL_TO_LEVEL, cam.transform, 0, -12, 2);
+			Button("Continuar", MenuButton.MenuButtonType.TUTORIAL_TO_LEVEL, cam.transform, 0, -6, 2);
 		}
 
 		Transform canvas = Canvas(null);
@@ -455,15 +455,6 @@ public static class Scenes {
 		GameObject shot = Obj(name, null, 0, 0, typeof(SpriteRenderer), typeof(Rigidbody), typeof(SphereCollider), script);
 		shot.GetComponent<Rigidbody>().useGravity = false;
 		return shot;
-	}
-
-	/// <summary>
-	/// The scene of the level's easy version, or null. LevelConfig keeps its level lookup private.
-	/// </summary>
-	static string EasyVersion(string level) {
-		System.Reflection.MethodInfo lookup = typeof(LevelConfig).GetMethod("GetLevelInfo",
-			System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-		return ((LevelInfo)lookup.Invoke(null, new object[] { level })).GetEasyVersion();
 	}
 
 	#endregion

@@ -119,7 +119,7 @@ public static class LevelConfig
 		return "World " + info.GetWorld() + " - " + info.GetName();
 	}
 
-	static LevelInfo GetLevelInfo(string name) {
+	public static LevelInfo GetLevelInfo(string name) {
 		foreach (LevelInfo level in levels) {
 			if (level.GetName().Equals(name)) {
 				return level;
