@@ -204,9 +204,6 @@ public static class Scenes {
 		if (level.Equals("Level2")) {
 			Obj("ActivadorDePlaneta", null, 0, 0, typeof(ActivadorDePlaneta));
 		}
-		if (level.Equals("BonusR")) {
-			Obj("CameraZoom", null, 0, 0, typeof(CameraZoom));
-		}
 		if (level.Equals("ExpFire")) {
 			Obj("Fuego", Obj("Llama", null, 8, 3).transform, 0, 0, typeof(ParticleSystem));
 			Obj("Fuego", Obj("Spikes", null, 26, 16).transform, 0, 0, typeof(ParticleSystem));
@@ -242,6 +239,10 @@ public static class Scenes {
 		Button("END_RELOAD", MenuButton.MenuButtonType.RELOAD, endButtons, -3, -4, 2);
 		Button("END_BACK", MenuButton.MenuButtonType.BACK, endButtons, 3, -4, 2);
 		endButtons.gameObject.SetActive(false);
+		if (level.Equals("BonusR")) {
+			// After the rig, so its wide opening follows the rig's own start.
+			Obj("CameraZoom", null, 0, 0, typeof(CameraZoom));
+		}
 		if (level.Equals("Intro")) {
 			Button("Continuar", MenuButton.MenuButtonType.TUTORIAL_TO_LEVEL, cam.transform, 0, -6, 2);
 		}

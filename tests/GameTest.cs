@@ -52,7 +52,6 @@ public abstract class GameTest : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(console);
-		File.WriteAllText("/tmp/out_" + GetType().Name + ".txt", Output);
 	}
 
 	protected string Output { get { return output.ToString(); } }
