@@ -10,9 +10,6 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-
 	/// <summary>Base of everything in a scene; a destroyed object compares equal to null.</summary>
 	public class Object
 	{
@@ -138,7 +135,6 @@ namespace UnityEngine
 		/// <summary>The first active object of that name, in load order.</summary>
 		public static GameObject Find(string name) { return Engine.Live().FirstOrDefault(g => g.name == name); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.Live().FirstOrDefault(g => g.tag == tag); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Live().Where(g => g.tag == tag).ToArray(); }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -200,7 +196,6 @@ namespace UnityEngine
 					Engine.Call(m, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -208,14 +203,9 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines() { Engine.routines.ForEach(r => { if (r.owner == this) r.done = true; }); }
 		/// <summary>Calls the method by name after time seconds of scaled time.</summary>
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time }); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.owner == this && i.method == methodName); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -237,7 +227,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 		public Vector3 position {
 			get { return parentT == null ? localPos : parentT.TransformPoint(localPos); }
 			set { localPos = parentT == null ? value : parentT.InverseTransformPoint(value); }
@@ -249,8 +238,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -293,8 +280,6 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public void Rotate(float x, float y, float z) { localRot = localRot * Quaternion.Euler(x, y, z); }
-		public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
-		public void Translate(Vector3 translation) { position += rotation * translation; }
 
 		internal override Component CloneComponent()
 		{
@@ -342,7 +327,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float unscaledTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; internal set; }
 		/// <summary>0 pauses scaled time, Update still runs.</summary>
 		public static float timeScale { get; set; } = 1f;
@@ -351,9 +335,7 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 	public static class Input
@@ -361,7 +343,6 @@ namespace UnityEngine
 		internal static Touch[] current = new Touch[0];
 		public static int touchCount { get { return current.Length; } }
 		public static Touch GetTouch(int index) { return current[index]; }
-		public static Touch[] touches { get { return current.ToArray(); } }
 	}
 
 	public static class Screen
@@ -403,20 +384,15 @@ namespace UnityEngine
 		internal static readonly SortedDictionary<string, object> values = new SortedDictionary<string, object>();
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("[warning] " + message); }
 		public static void LogError(object message)
 		{
 			Engine.Errors.Add(message + "");
@@ -631,7 +607,7 @@ namespace UnityEngine
 				var list = new List<MethodInfo>();
 				for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 					list.AddRange(t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-						.Where(mi => mi.Name == name && mi.GetParameters().Length <= 1 && !list.Any(l => l.GetBaseDefinition() == mi)));
+						.Where(mi => mi.Name == name && mi.GetParameters().Length <= 1));
 				methodCache[key] = found = list.ToArray();
 			}
 			if (hasArg) {
@@ -803,7 +779,7 @@ namespace UnityEngine
 		{
 			for (Type t = type; t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) yield return f;
+					if (f.IsPublic) yield return f;
 		}
 
 		static void CopyFields(Component from, Component to)

@@ -10,13 +10,11 @@ namespace UnityEngine
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-        public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-        public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
         public float magnitude { get { return Mathf.Sqrt(x * x + y * y); } }
         public Vector2 normalized
         {
-            get { float m = magnitude; return m > 1E-05f ? this / m : zero; }
+            get { float m = magnitude; return m > 1E-05f ? this / m : new Vector2(0f, 0f); }
         }
 
         public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
@@ -59,7 +57,6 @@ namespace UnityEngine
             get { float m = magnitude; return m > 1E-05f ? this / m : zero; }
         }
 
-        public void Normalize() { this = normalized; }
 
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
@@ -73,15 +70,6 @@ namespace UnityEngine
         {
             t = Mathf.Clamp01(t);
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-        }
-
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            Vector3 d = target - current;
-            float m = d.magnitude;
-            if (m <= maxDistanceDelta || m == 0f)
-                return target;
-            return current + d / m * maxDistanceDelta;
         }
 
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
@@ -279,10 +267,8 @@ namespace UnityEngine
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
         public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
         public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-        public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
         public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-        public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color grey { get { return gray; } }
 
@@ -336,7 +322,6 @@ namespace UnityEngine
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
         public const float Epsilon = float.Epsilon;
-        public const float Infinity = float.PositiveInfinity;
 
         public static float Sqrt(float f) { return (float)System.Math.Sqrt(f); }
         public static float Abs(float f) { return System.Math.Abs(f); }
@@ -353,52 +338,23 @@ namespace UnityEngine
         public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float LerpAngle(float a, float b, float t) { return a + DeltaAngle(a, b) * Clamp01(t); }
-
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            if (Abs(target - current) <= maxDelta) return target;
-            return current + Sign(target - current) * maxDelta;
-        }
 
         public static float Floor(float f) { return (float)System.Math.Floor(f); }
         public static int FloorToInt(float f) { return (int)System.Math.Floor(f); }
-        public static float Ceil(float f) { return (float)System.Math.Ceiling(f); }
         public static int CeilToInt(float f) { return (int)System.Math.Ceiling(f); }
         /// <summary>Rounds half to even, as the engine does.</summary>
         public static float Round(float f) { return (float)System.Math.Round(f); }
         public static int RoundToInt(float f) { return (int)System.Math.Round(f); }
         public static float Sin(float f) { return (float)System.Math.Sin(f); }
         public static float Cos(float f) { return (float)System.Math.Cos(f); }
-        public static float Tan(float f) { return (float)System.Math.Tan(f); }
         public static float Atan2(float y, float x) { return (float)System.Math.Atan2(y, x); }
         public static float Acos(float f) { return (float)System.Math.Acos(f); }
         public static float Asin(float f) { return (float)System.Math.Asin(f); }
         public static float Pow(float f, float p) { return (float)System.Math.Pow(f, p); }
-        /// <summary>1 for zero and positive values, -1 for negative ones.</summary>
-        public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
-
-        public static bool Approximately(float a, float b)
-        {
-            return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f);
-        }
 
         /// <summary>Wraps t into [0, length].</summary>
         public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
 
-        /// <summary>Shortest signed difference in degrees between two angles.</summary>
-        public static float DeltaAngle(float current, float target)
-        {
-            float d = Repeat(target - current, 360f);
-            return d > 180f ? d - 360f : d;
-        }
-
-        public static float SmoothStep(float from, float to, float t)
-        {
-            t = Clamp01(t);
-            t = -2f * t * t * t + 3f * t * t;
-            return to * t + from * (1f - t);
-        }
     }
 
     /// <summary>Random numbers from one generator that InitState reseeds.</summary>
@@ -450,6 +406,5 @@ namespace UnityEngine
         public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
         public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
 
-        public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
     }
 }

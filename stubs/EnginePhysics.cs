@@ -9,8 +9,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
-		public bool isTrigger;
 		internal virtual Vector3 Center { get { return transform.position; } }
 		/// <summary>The closest point of the collider to p (p itself when inside).</summary>
 		internal virtual Vector3 ClosestPoint(Vector3 p) { return Center; }
@@ -78,16 +76,11 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public Rigidbody rigidbody { get { return gameObject.GetComponent<Rigidbody>(); } }
-		public Vector3 relativeVelocity { get; internal set; }
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	/// <summary>Velocity, forces and engine gravity; it moves in fixed steps.</summary>
@@ -95,7 +88,6 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public float mass = 1f;
-		public float drag;
 		public bool useGravity = true;
 		public bool isKinematic;
 		internal Vector3 force;
@@ -111,8 +103,6 @@ namespace UnityEngine
 			case ForceMode.VelocityChange: velocity += f; break;
 			}
 		}
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public void MovePosition(Vector3 p) { transform.position = p; }
 
 		internal override Component CloneComponent()
 		{
@@ -126,7 +116,7 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-		static IEnumerable<Collider> Colliders() { return Engine.Live().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList(); }
+		static IEnumerable<Collider> Colliders() { return Engine.Live().SelectMany(g => g.components.OfType<Collider>()).ToList(); }
 
 		/// <summary>The nearest collider the ray hits.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
@@ -137,7 +127,7 @@ namespace UnityEngine
 				float d;
 				if (c.Raycast(ray, out d) && d < best) {
 					best = d;
-					hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+					hitInfo = new RaycastHit { collider = c };
 				}
 			}
 			return hitInfo.collider != null;
@@ -152,7 +142,6 @@ namespace UnityEngine
 				if (rb.useGravity) rb.velocity += gravity * dt;
 				rb.velocity += rb.force * dt;
 				rb.force = Vector3.zero;
-				if (rb.drag > 0) rb.velocity *= 1f / (1f + rb.drag * dt);
 				rb.transform.position += rb.velocity * dt;
 			}
 			foreach (SphereCollider s in colliders.OfType<SphereCollider>()) {
@@ -169,7 +158,7 @@ namespace UnityEngine
 					bool touching = gap < s.WorldRadius + 0.01f;
 					if (!touching) { rb.contacts.Remove(other); continue; }
 					Rigidbody otherBody = other.attachedRigidbody;
-					if (!other.isTrigger && !s.isTrigger && (otherBody == null || otherBody.isKinematic)) {
+					if (otherBody == null || otherBody.isKinematic) {
 						Vector3 normal = inside ? -away.normalized : away.normalized;
 						if (normal == Vector3.zero) normal = Vector3.up;
 						rb.transform.position += normal * (s.WorldRadius - (inside ? -away.magnitude : away.magnitude));
@@ -178,9 +167,8 @@ namespace UnityEngine
 					}
 					if (rb.contacts.Add(other)) {
 						if (otherBody != null) otherBody.contacts.Add(s);
-						Vector3 relative = rb.velocity - (otherBody != null ? otherBody.velocity : Vector3.zero);
-						s.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = other.gameObject, collider = other, relativeVelocity = relative }, SendMessageOptions.DontRequireReceiver);
-						if (!other.destroyed) other.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = s.gameObject, collider = s, relativeVelocity = -relative }, SendMessageOptions.DontRequireReceiver);
+						s.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = other.gameObject, collider = other }, SendMessageOptions.DontRequireReceiver);
+						if (!other.destroyed) other.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = s.gameObject, collider = s }, SendMessageOptions.DontRequireReceiver);
 					}
 				}
 			}
@@ -191,7 +179,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 20f;
-		public Color backgroundColor = Color.black;
 
 		public static Camera main {
 			get { return Engine.Live().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }

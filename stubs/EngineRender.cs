@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public void SetColor(string propertyName, Color value) { if (propertyName == "_Color") color = value; }
-		public Color GetColor(string propertyName) { return color; }
 	}
 
 	/// <summary>Art is missing: every sprite is a blank one world unit square.</summary>
@@ -24,7 +23,6 @@ namespace UnityEngine
 		public int sortingOrder;
 		Material[] mats = { new Material() };
 		public Material material { get { return mats[0]; } set { mats[0] = value; } }
-		public Material sharedMaterial { get { return mats[0]; } set { mats[0] = value; } }
 		public Material[] materials { get { return mats; } set { mats = value; } }
 		/// <summary>Enabled, active and inside the main camera's view.</summary>
 		public bool isVisible {
@@ -44,24 +42,19 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 	public class MeshRenderer : Renderer { }
-	public class TrailRenderer : Renderer
-	{
-		public float time = 5f;
-	}
+	public class TrailRenderer : Renderer { }
 	public class ParticleSystemRenderer : Renderer { }
 
 	/// <summary>Plays for its duration; with playOnAwake it starts by itself.</summary>
 	public class ParticleSystem : Component
 	{
 		public float duration = 1f;
-		public bool loop;
 		public bool playOnAwake = true;
 		bool autoStarted, playing;
 		float startTime;
 
-		public bool isPlaying { get { return playing && gameObject.activeInHierarchy && (loop || Time.time - startTime < duration); } }
+		public bool isPlaying { get { return playing && gameObject.activeInHierarchy && Time.time - startTime < duration; } }
 		public void Play() { playing = true; autoStarted = true; startTime = Time.time; }
-		public void Stop() { playing = false; }
 		internal override void Tick()
 		{
 			if (!autoStarted && playOnAwake) Play();
@@ -85,7 +78,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool loop;
-		public bool mute;
 		bool playing;
 		float startTime;
 
@@ -101,9 +93,7 @@ namespace UnityEngine
 			if (playing) Console.WriteLine("[audio] stop " + (clip == null ? "nothing" : clip.name));
 			playing = false;
 		}
-		public void Pause() { Stop(); }
-		public void PlayOneShot(AudioClip effect) { PlayOneShot(effect, 1f); }
-		public void PlayOneShot(AudioClip effect, float volumeScale) { Console.WriteLine("[audio] effect " + (effect == null ? "nothing" : effect.name)); }
+		public void PlayOneShot(AudioClip effect) { Console.WriteLine("[audio] effect " + (effect == null ? "nothing" : effect.name)); }
 	}
 }
 
@@ -114,7 +104,6 @@ namespace UnityEngine.UI
 		readonly Graphic graphic;
 		internal CanvasRenderer(Graphic graphic) { this.graphic = graphic; }
 		public float GetAlpha() { return graphic.alpha; }
-		public void SetAlpha(float alpha) { graphic.alpha = alpha; graphic.fadeDuration = 0; }
 	}
 
 	/// <summary>Base of Text and Image; CrossFadeAlpha fades the drawn alpha, apart from the colour.</summary>
@@ -146,13 +135,9 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
-	public class Image : Graphic
-	{
-		public Sprite sprite;
-	}
+	public class Image : Graphic { }
 
 	public class Button : Behaviour
 	{
