@@ -61,7 +61,6 @@ namespace UnityEngine
 		internal bool isPrefab;
 		internal string scene;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types) : this(name, false)
@@ -395,7 +394,6 @@ namespace UnityEngine
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogError(object message)
 		{
-			Engine.Errors.Add(message + "");
 			Console.WriteLine("[error] " + message);
 		}
 		public static void LogException(Exception e) { LogError(e); }
@@ -432,8 +430,6 @@ namespace UnityEngine
 		static float fixedAccum;
 		internal static string activeScene = "";
 
-		/// <summary>Errors logged since the last Reset.</summary>
-		public static readonly List<string> Errors = new List<string>();
 		public static bool QuitRequested;
 		public const float FrameTime = 1f / 60f;
 
@@ -461,7 +457,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.Where(g => g.transform.parentT == null).Concat(prefabs.Values).ToList()) DestroyNow(go);
 			objects.Clear(); routines.Clear(); invokes.Clear(); destroyQueue.Clear(); pendingLoads.Clear();
-			sceneBuilders.Clear(); prefabBuilders.Clear(); prefabs.Clear(); Errors.Clear();
+			sceneBuilders.Clear(); prefabBuilders.Clear(); prefabs.Clear();
 			PlayerPrefs.DeleteAll();
 			Input.current = new Touch[0];
 			Time.time = Time.unscaledTime = Time.deltaTime = 0; Time.frameCount = 0; Time.timeScale = 1;
@@ -761,7 +757,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
-			var dst = new GameObject(src.name, true) { tag = src.tag, layer = src.layer, selfActive = src.selfActive };
+			var dst = new GameObject(src.name, true) { tag = src.tag, selfActive = src.selfActive };
 			map[src] = dst;
 			foreach (Component c in src.components) {
 				Component n = c is MonoBehaviour ? (Component)Activator.CreateInstance(c.GetType(), true) : c.CloneComponent();
