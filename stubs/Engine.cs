@@ -488,12 +488,12 @@ namespace UnityEngine
 			while (fixedAccum >= Time.fixedDeltaTime) {
 				fixedAccum -= Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
-				foreach (MonoBehaviour b in Behaviours()) if (b.started && b.enabled && Alive(b)) Call(b, "FixedUpdate");
+				CallAll("FixedUpdate");
 				Physics.Simulate(Time.fixedDeltaTime);
 				Resume(r => r.wait is WaitForFixedUpdate);
 			}
 			Time.deltaTime = frameDelta;
-			foreach (MonoBehaviour b in Behaviours()) if (b.started && b.enabled && Alive(b)) Call(b, "Update");
+			CallAll("Update");
 			foreach (Component c in Live().SelectMany(g => g.components).ToList()) if (!c.destroyed) c.Tick();
 			foreach (Invocation inv in invokes.Where(i => i.due <= Time.time).ToList()) {
 				invokes.Remove(inv);
@@ -504,7 +504,6 @@ namespace UnityEngine
 				: r.wait is WaitForSeconds ? Time.time >= r.until
 				: r.wait is CustomYieldInstruction c ? !c.keepWaiting
 				: r.wait is Coroutine co ? co.done : false);
-			foreach (MonoBehaviour b in Behaviours()) if (b.started && b.enabled && Alive(b)) Call(b, "LateUpdate");
 			Resume(r => r.wait is WaitForEndOfFrame);
 			foreach (var d in destroyQueue.Where(d => d.Value <= Time.time).ToList()) {
 				destroyQueue.Remove(d);
@@ -516,6 +515,12 @@ namespace UnityEngine
 				pendingLoads.RemoveAt(0);
 				LoadNow(load.Key, load.Value);
 			}
+		}
+
+		/// <summary>A per-frame message to every started, enabled and active script.</summary>
+		static void CallAll(string method)
+		{
+			foreach (MonoBehaviour b in Behaviours()) if (b.started && b.enabled && Alive(b)) Call(b, method);
 		}
 
 		static bool Alive(Component c) { return !c.destroyed && c.gameObject.activeInHierarchy; }
