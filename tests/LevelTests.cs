@@ -134,6 +134,7 @@ public class LevelTests : GameTest
 
 		GameData.SetCredits(0);
 		Find("PauseButton").SendMessage("ReloadAndDecrementC");
+		Engine.Run(1);
 		Assert.NotNull(Find("TimerToCredits"));
 		Find("RewardButton").SendMessage("Close");
 		GameData.SetCredits(2);

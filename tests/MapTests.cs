@@ -166,6 +166,10 @@ public class MapTests : GameTest
 		Find("RewardButton").SendMessage("ShowRewardedAd");
 		Assert.Equal(Config.CREDIT_INCREMENT, GameData.GetCredits());
 		Assert.True(Find("HemeraActiva").GetComponent<Image>().enabled);
+		// The countdown running out after the reward adds nothing more.
+		PlayerPrefs.SetString("time_out_of_credits", System.DateTime.Now.AddSeconds(-Config.CREDIT_RENEW_TIME - 5).ToBinary() + "");
+		Engine.Step();
+		Assert.Equal(Config.CREDIT_INCREMENT, GameData.GetCredits());
 		Engine.Run(1.1f);
 		Assert.Null(Find("TimerToCredits"));
 		Assert.Contains("[analytics] AddFinished", Output);

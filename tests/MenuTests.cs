@@ -11,6 +11,8 @@ public class MenuTests : GameTest
 	{
 		PlayerPrefs.SetInt("Level1_starsX", 2);
 		iCloudManager.instance.setFloat("Level2_starsX", 3);
+		PlayerPrefs.SetInt("Level3_starsX", 3);
+		iCloudManager.instance.setFloat("Level3_starsX", 1);
 		Load("Wellcome");
 		Engine.Run(0.5f);
 		Assert.Equal(0f, Find("BannerText").GetComponent<Text>().canvasRenderer.GetAlpha());
@@ -19,7 +21,8 @@ public class MenuTests : GameTest
 		Assert.Equal(1f, Find("BannerText").GetComponent<Text>().canvasRenderer.GetAlpha());
 		Assert.Contains("[icloud] Level1_starsX = 2", Output);
 		Assert.Equal(3, PlayerPrefs.GetInt("Level2_starsX"));
-		Assert.Contains("[social] score 5 reported to LEADERBOARD_ID_NORMAL", Output);
+		Assert.Contains("[icloud] Level3_starsX = 3", Output);
+		Assert.Contains("[social] score 8 reported to LEADERBOARD_ID_NORMAL", Output);
 		Load("Wellcome");
 		Engine.Run(1);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(Output, "signed in"));

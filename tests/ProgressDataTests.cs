@@ -33,6 +33,13 @@ public class ProgressDataTests : GameTest
 	[Fact]
 	public void WorldsOpenWithLevelP1OrTenStars()
 	{
+		GameData.StoreStars("Level1", 3, 10);
+		GameData.StoreStars("Level2", 3, 10);
+		GameData.StoreStars("Level3", 3, 10);
+		Assert.False(GameData.World2Unlocked());
+		GameData.StoreStars("Dragon", 1, 10);
+		Assert.True(GameData.World2Unlocked());
+		GameData.Clean();
 		Assert.False(GameData.World2Unlocked());
 		GameData.StoreStars("LevelP1", 0, 10);
 		Assert.True(GameData.World2Unlocked());
@@ -79,8 +86,10 @@ public class ProgressDataTests : GameTest
 		Assert.Equal(-1, GameData.GetStars("Level1"));
 		Assert.Equal(2, GameData.GetCredits());
 
-		for (int i = 0; i < 10; i++) GameData.DieInc();
-		Assert.Equal(10, GameData.GetDeaths());
+		Social.localUser.Authenticate(null);
+		for (int i = 0; i < 11; i++) GameData.DieInc();
+		Assert.Equal(11, GameData.GetDeaths());
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(Output, "ACHIEVEMENT_ID_DEATHS_10 "));
 		GameData.EnemiesInc();
 		GameData.LightInc();
 		GameData.LightInc();
