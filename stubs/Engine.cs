@@ -581,7 +581,7 @@ namespace UnityEngine
 			foreach (var t in go.GetComponentsInChildren<Transform>(true)) {
 				if (!t.gameObject.selfActive && t.gameObject != go) continue;
 				foreach (MonoBehaviour m in t.gameObject.components.OfType<MonoBehaviour>().ToList()) {
-					routines.ForEach(r => { if (r.owner == m) r.done = true; });
+					m.StopAllCoroutines();
 					if (m.awoken && m.enabled) Call(m, "OnDisable");
 				}
 			}

@@ -10,13 +10,11 @@ namespace UnityEngine
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-
         public float magnitude { get { return Mathf.Sqrt(x * x + y * y); } }
         public Vector2 normalized
         {
             get { float m = magnitude; return m > 1E-05f ? this / m : new Vector2(0f, 0f); }
         }
-
 
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
@@ -55,7 +53,6 @@ namespace UnityEngine
         {
             get { float m = magnitude; return m > 1E-05f ? this / m : zero; }
         }
-
 
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
@@ -297,15 +294,9 @@ namespace UnityEngine
 
         public static float Sqrt(float f) { return (float)System.Math.Sqrt(f); }
         public static float Abs(float f) { return System.Math.Abs(f); }
-        public static int Abs(int v) { return System.Math.Abs(v); }
         public static float Min(float a, float b) { return a < b ? a : b; }
-        public static int Min(int a, int b) { return a < b ? a : b; }
-        public static float Min(params float[] values) { float m = values.Length > 0 ? values[0] : 0f; foreach (float v in values) if (v < m) m = v; return m; }
-        public static int Min(params int[] values) { int m = values.Length > 0 ? values[0] : 0; foreach (int v in values) if (v < m) m = v; return m; }
         public static float Max(float a, float b) { return a > b ? a : b; }
-        public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Max(params float[] values) { float m = values.Length > 0 ? values[0] : 0f; foreach (float v in values) if (v > m) m = v; return m; }
-        public static int Max(params int[] values) { int m = values.Length > 0 ? values[0] : 0; foreach (int v in values) if (v > m) m = v; return m; }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
@@ -326,7 +317,6 @@ namespace UnityEngine
 
         /// <summary>Wraps t into [0, length].</summary>
         public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
-
     }
 
     /// <summary>Random numbers from one generator that InitState reseeds.</summary>
@@ -367,6 +357,5 @@ namespace UnityEngine
 
         public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
         public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-
     }
 }

@@ -91,7 +91,7 @@ namespace UnityEngine
 		public bool useGravity = true;
 		public bool isKinematic;
 		internal Vector3 force;
-		internal readonly HashSet<Collider> contacts = new HashSet<Collider>();
+		internal HashSet<Collider> contacts = new HashSet<Collider>();
 
 		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
 		public void AddForce(Vector3 f, ForceMode mode)
@@ -107,7 +107,7 @@ namespace UnityEngine
 		internal override Component CloneComponent()
 		{
 			var r = (Rigidbody)MemberwiseClone();
-			typeof(Rigidbody).GetField("contacts", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(r, new HashSet<Collider>());
+			r.contacts = new HashSet<Collider>();
 			return r;
 		}
 	}
@@ -116,7 +116,7 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-		static IEnumerable<Collider> Colliders() { return Engine.Live().SelectMany(g => g.components.OfType<Collider>()).ToList(); }
+		static List<Collider> Colliders() { return Engine.Live().SelectMany(g => g.components.OfType<Collider>()).ToList(); }
 
 		/// <summary>The nearest collider the ray hits.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
@@ -136,7 +136,7 @@ namespace UnityEngine
 		/// <summary>One fixed step: integrate the bodies, then resolve sphere contacts.</summary>
 		internal static void Simulate(float dt)
 		{
-			List<Collider> colliders = Colliders().ToList();
+			List<Collider> colliders = Colliders();
 			foreach (Rigidbody rb in Engine.Live().SelectMany(g => g.components.OfType<Rigidbody>()).ToList()) {
 				if (rb.destroyed || rb.isKinematic) { rb.force = Vector3.zero; continue; }
 				if (rb.useGravity) rb.velocity += gravity * dt;
@@ -161,7 +161,7 @@ namespace UnityEngine
 					if (otherBody == null || otherBody.isKinematic) {
 						Vector3 normal = inside ? -away.normalized : away.normalized;
 						if (normal == Vector3.zero) normal = Vector3.up;
-						rb.transform.position += normal * (s.WorldRadius - (inside ? -away.magnitude : away.magnitude));
+						rb.transform.position += normal * (s.WorldRadius - gap);
 						float into = Vector3.Dot(rb.velocity, normal);
 						if (into < 0) rb.velocity -= normal * into;
 					}
@@ -184,18 +184,19 @@ namespace UnityEngine
 			get { return Engine.Live().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
 		}
 
-		float HalfHeight { get { tk2dCamera zoom = GetComponent<tk2dCamera>(); return orthographicSize / (zoom != null && zoom.ZoomFactor > 0 ? zoom.ZoomFactor : 1f); } }
+		/// <summary>World units per screen pixel.</summary>
+		float Scale { get { tk2dCamera zoom = GetComponent<tk2dCamera>(); return orthographicSize / (zoom != null && zoom.ZoomFactor > 0 ? zoom.ZoomFactor : 1f) / (Screen.height / 2f); } }
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			float scale = HalfHeight / (Screen.height / 2f);
+			float scale = Scale;
 			Vector3 offset = new Vector3((position.x - Screen.width / 2f) * scale, (position.y - Screen.height / 2f) * scale, 0);
 			return new Ray(transform.position + transform.rotation * offset, transform.rotation * Vector3.forward);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
-			float scale = HalfHeight / (Screen.height / 2f);
+			float scale = Scale;
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
 			return new Vector3(local.x / scale + Screen.width / 2f, local.y / scale + Screen.height / 2f, local.z);
 		}

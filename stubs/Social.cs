@@ -1,12 +1,12 @@
 // Stand-in for the engine's (Unity) Social sign-in service and the Play Games activation: signs in,
-// keeps reported scores and achievement progress in memory and prints them.
+// keeps the best reported scores in memory and prints scores and achievement progress.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     /// <summary>
-    /// Sign-in, leaderboards and achievements, in memory.
+    /// Sign-in and leaderboards in memory; achievements are printed.
     /// </summary>
     public static class Social
     {
@@ -30,7 +30,6 @@ namespace UnityEngine
 
         static LocalUser user = new LocalUser();
         static readonly Dictionary<string, long> scores = new Dictionary<string, long>();
-        static readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
 
         public static LocalUser localUser { get { return user; } }
 
@@ -49,7 +48,6 @@ namespace UnityEngine
 
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            achievements[achievementID] = progress;
             Console.WriteLine("[social] achievement " + achievementID + " at " + progress + "%");
             callback?.Invoke(true);
         }
@@ -67,7 +65,6 @@ namespace UnityEngine
         {
             user = new LocalUser();
             scores.Clear();
-            achievements.Clear();
         }
     }
 }

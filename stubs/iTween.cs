@@ -81,10 +81,9 @@ public class iTween : MonoBehaviour
     /// </summary>
     public static void CameraFadeTo(Hashtable args)
     {
-        CameraFade fade = FindCameraFade();
+        CameraFade fade = RequireCameraFade();
         if (fade == null)
         {
-            Debug.LogError("iTween: CameraFadeAdd() must come before camera fading");
             return;
         }
         Launch(fade.gameObject, Kind.FADE, new Vector3(Convert.ToSingle(args["amount"]), 0f, 0f), args);
@@ -95,10 +94,9 @@ public class iTween : MonoBehaviour
     /// </summary>
     public static void CameraFadeFrom(Hashtable args)
     {
-        CameraFade fade = FindCameraFade();
+        CameraFade fade = RequireCameraFade();
         if (fade == null)
         {
-            Debug.LogError("iTween: CameraFadeAdd() must come before camera fading");
             return;
         }
         fade.alpha = Convert.ToSingle(args["amount"]);
@@ -125,6 +123,19 @@ public class iTween : MonoBehaviour
     {
         GameObject fade = GameObject.Find(CAMERA_FADE_NAME);
         return fade == null ? null : fade.GetComponent<CameraFade>();
+    }
+
+    /// <summary>
+    /// The cover, or an error when CameraFadeAdd has not added it.
+    /// </summary>
+    static CameraFade RequireCameraFade()
+    {
+        CameraFade fade = FindCameraFade();
+        if (fade == null)
+        {
+            Debug.LogError("iTween: CameraFadeAdd() must come before camera fading");
+        }
+        return fade;
     }
 
     static void Launch(GameObject target, Kind kind, Vector3 to, Hashtable args)
@@ -226,14 +237,7 @@ public class iTween : MonoBehaviour
         {
             return;
         }
-        string method = (string)args["oncomplete"];
-        if (args.ContainsKey("oncompleteparams"))
-        {
-            target.SendMessage(method, args["oncompleteparams"], SendMessageOptions.DontRequireReceiver);
-        }
-        else
-        {
-            target.SendMessage(method, SendMessageOptions.DontRequireReceiver);
-        }
+        // Without "oncompleteparams" the value is null and the method is called without one.
+        target.SendMessage((string)args["oncomplete"], args["oncompleteparams"], SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -61,14 +61,9 @@ public class BannerTests : GameTest
 		Assert.Contains("[app] open URL http://planets.example/new", Output);
 
 		// On a Spanish device the Spanish text wins over the default.
-		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentUICulture;
-		try {
-			System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("es-ES");
-			Fetch("{\"default\": \"Play\", \"Spanish\": \"Juega\"}");
-			Assert.Equal("Juega", PlayerPrefs.GetString("configurable_text"));
-		} finally {
-			System.Globalization.CultureInfo.CurrentUICulture = culture;
-		}
+		System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("es-ES");
+		Fetch("{\"default\": \"Play\", \"Spanish\": \"Juega\"}");
+		Assert.Equal("Juega", PlayerPrefs.GetString("configurable_text"));
 	}
 
 	[Fact]

@@ -37,12 +37,16 @@ public abstract class GameTest : IDisposable
 		return port;
 	}
 
+	/// <summary>The system's language as at start, set back before each test.</summary>
+	static readonly System.Globalization.CultureInfo systemCulture = System.Globalization.CultureInfo.CurrentUICulture;
+
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;
 
 	protected GameTest()
 	{
 		Console.SetOut(output);
+		System.Globalization.CultureInfo.CurrentUICulture = systemCulture;
 		Engine.Reset();
 		Utils.DestroyUtils();
 		foreach (var field in initial) field.Key.SetValue(null, field.Value);

@@ -64,30 +64,25 @@ public class MenuTests : GameTest
 	[Fact]
 	public void DifficultyButtonsSwitchAndLabelInTheSystemLanguage()
 	{
-		CultureInfo culture = CultureInfo.CurrentUICulture;
 		CultureInfo.CurrentUICulture = new CultureInfo("es-ES");
-		try {
-			Load("Wellcome");
-			Engine.Run(9);
-			Assert.Equal("DIFÍCIL", Find("BotonDificultadText").GetComponent<Text>().text);
-			Touch("BotonEasy");
-			Assert.Equal(Difficulty.EASY, LevelConfig.GetDifficulty());
-			Assert.True(Find("BotonEasy").GetComponent<SpriteRenderer>().enabled);
-			Touch("BotonEasy");
-			Assert.Equal(Difficulty.EASY, LevelConfig.GetDifficulty());
-			Touch("BotonDificultad");
-			Assert.Equal(Difficulty.NORMAL, LevelConfig.GetDifficulty());
-			Assert.Equal("DIFÍCIL", Find("BotonDificultadText").GetComponent<Text>().text);
-			Touch("DIFFICULTY");
-			Assert.Equal(Difficulty.EASY, LevelConfig.GetDifficulty());
-			Assert.Equal(Color.red, Find("DIFFICULTY").GetComponent<SpriteRenderer>().color);
-			Assert.Equal(70, new LevelInfo("X", 1, 1, 60).GetTime());
-			LevelConfig.LoadLevel("Level2");
-			Assert.Equal("Level2Easy", Scene);
-			Assert.Equal("Level2", LevelConfig.GetActualLevelName());
-		} finally {
-			CultureInfo.CurrentUICulture = culture;
-		}
+		Load("Wellcome");
+		Engine.Run(9);
+		Assert.Equal("DIFÍCIL", Find("BotonDificultadText").GetComponent<Text>().text);
+		Touch("BotonEasy");
+		Assert.Equal(Difficulty.EASY, LevelConfig.GetDifficulty());
+		Assert.True(Find("BotonEasy").GetComponent<SpriteRenderer>().enabled);
+		Touch("BotonEasy");
+		Assert.Equal(Difficulty.EASY, LevelConfig.GetDifficulty());
+		Touch("BotonDificultad");
+		Assert.Equal(Difficulty.NORMAL, LevelConfig.GetDifficulty());
+		Assert.Equal("DIFÍCIL", Find("BotonDificultadText").GetComponent<Text>().text);
+		Touch("DIFFICULTY");
+		Assert.Equal(Difficulty.EASY, LevelConfig.GetDifficulty());
+		Assert.Equal(Color.red, Find("DIFFICULTY").GetComponent<SpriteRenderer>().color);
+		Assert.Equal(70, new LevelInfo("X", 1, 1, 60).GetTime());
+		LevelConfig.LoadLevel("Level2");
+		Assert.Equal("Level2Easy", Scene);
+		Assert.Equal("Level2", LevelConfig.GetActualLevelName());
 	}
 
 	[Fact]

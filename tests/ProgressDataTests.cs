@@ -117,13 +117,8 @@ public class ProgressDataTests : GameTest
 		Assert.Equal("WATCH AN AD", LocalizedAdsDic.GetAdsLocalized("Klingon")[1]);
 		Assert.Equal("DIFÍCIL", DificultadLocalDic.GetDifLocalized("Spanish", Difficulty.NORMAL));
 		Assert.Equal("EASY", DificultadLocalDic.GetDifLocalized("Klingon", Difficulty.EASY));
-		CultureInfo culture = CultureInfo.CurrentUICulture;
-		try {
-			CultureInfo.CurrentUICulture = new CultureInfo("pt-BR");
-			Assert.Equal(SystemLanguage.Portuguese, Application.systemLanguage);
-		} finally {
-			CultureInfo.CurrentUICulture = culture;
-		}
+		CultureInfo.CurrentUICulture = new CultureInfo("pt-BR");
+		Assert.Equal(SystemLanguage.Portuguese, Application.systemLanguage);
 	}
 
 	[Fact]
