@@ -133,6 +133,12 @@ public static class Scenes {
 		}
 		UiButton("Home", canvas, -18, 28);
 
+		// The MenuCube leads to the world's hidden level.
+		MenuCube cube = Touchable("MenuCube", null, world == 1 ? -16 : 16, 22).AddComponent<MenuCube>();
+		cube.levelName = world == 1 ? "BonusR" : "ExpFire";
+		for (int i = 1; i <= 3; i++) {
+			Sprite("estrella" + i, cube.transform, i - 2, 1.5f).GetComponent<SpriteRenderer>().enabled = false;
+		}
 		Transform mapa = Obj("Mapa", null, 0, 0).transform;
 		if (world == 1) {
 			Node(mapa, "Intro", -8, -24, "Level1").isFirst = true;
@@ -144,11 +150,6 @@ public static class Scenes {
 			p1.showTutorial = true;
 			p1.tutorialIndex = "2";
 			Node(mapa, "BonusR", -8, 16);
-			MenuCube cube = Touchable("MenuCube", null, -16, 22).AddComponent<MenuCube>();
-			cube.levelName = "BonusR";
-			for (int i = 1; i <= 3; i++) {
-				Sprite("estrella" + i, cube.transform, i - 2, 1.5f).GetComponent<SpriteRenderer>().enabled = false;
-			}
 			Button("MUNDO2", MenuButton.MenuButtonType.MUNDO2, null, 16, 22);
 		} else {
 			MenuCubeD level3 = Node(mapa, "Level3", -8, -20, "ExpFire", "Dragon");

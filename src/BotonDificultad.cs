@@ -46,6 +46,14 @@ public class BotonDificultad : MonoBehaviour {
         CheckState();
     }
 
+    /// <summary>
+    /// Receiver of the broadcast that follows a difficulty change.
+    /// </summary>
+    void RefrescarMarcadores()
+    {
+        CheckState();
+    }
+
     void CheckState()
     {
         if (dosestados)

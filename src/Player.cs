@@ -97,6 +97,11 @@ public class Player : MonoBehaviour, ITargetable
             float d = distancia * Constants.DISTANCE_MULTIPLIER;
             body.AddForce(-up * (Constants.GRAVITY_FORCE * Time.deltaTime / (d * d)));
         }
+        else if (isInMasive)
+        {
+            // A massive planet's centre lies far off; it holds the player with its surface gravity.
+            body.AddForce((centro - posicion).normalized * (Constants.GRAVITY_FORCE_PLANET * Time.deltaTime));
+        }
         else if (status.IsFlying())
         {
             status = PStatus.SPACE;

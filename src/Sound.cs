@@ -32,7 +32,6 @@ public class Sound : MonoBehaviour {
 	AudioSource ambient;
 	AudioSource effects;
 	SoundEnvironment environment = SoundEnvironment.WELLCOME;
-	bool effectsOff = false;
 
 	/// <summary>
 	/// Scenes without LevelSpecifics count as WELLCOME, which shares the map's track, so the menu
@@ -58,18 +57,17 @@ public class Sound : MonoBehaviour {
 	}
 
 	public void Play (string clipName) {
-		if (!Config.fxOn || effectsOff) {
+		if (!Config.fxOn) {
 			return;
 		}
 		effects.PlayOneShot(Resources.Load<AudioClip>(clipName));
 	}
 
 	/// <summary>
-	/// Effects come back and the environment's track plays; a track already playing goes on.
+	/// The environment's track plays; a track already playing goes on.
 	/// </summary>
 	public void LevelStart (SoundEnvironment env) {
 		environment = env;
-		effectsOff = false;
 		// A fade still running from the previous scene stops here.
 		StopAllCoroutines();
 		ambient.volume = 1f;
@@ -112,10 +110,10 @@ public class Sound : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Effects stay off until the next LevelStart, i.e. the next scene.
+	/// The effects sounding now stop; one played after it still sounds.
 	/// </summary>
 	public void TemporallyDisableEffects () {
-		effectsOff = true;
+		effects.Stop();
 	}
 
 	/// <summary>

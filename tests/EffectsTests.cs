@@ -176,5 +176,12 @@ public class EffectsTests : GameTest
 		Engine.Run(1);
 		Assert.Equal(x + 4, player.transform.position.x, 0);
 		Assert.Equal(player.transform.position + Vector3.right * 10, player.GetTarget());
+		float y = player.transform.position.y;
+		Hold(768, 1000, 0.2f);
+		Assert.Equal(PStatus.JUMPING, player.GetStatus());
+		Assert.True(player.transform.position.y > y + 2);
+		Engine.Run(5);
+		Assert.Equal(PStatus.PLANET, player.GetStatus());
+		Assert.Equal(y, player.transform.position.y, 1);
 	}
 }

@@ -75,6 +75,7 @@ public class MapTests : GameTest
 		Engine.Run(1);
 		Assert.Equal("Wellcome", Scene);
 		Touch("MENU_MAP1");
+		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(Output, "effect Anillo3").Count);
 		Engine.Run(1);
 		Assert.Equal("LevelSelectionN", Scene);
 		Engine.Run(1);
@@ -82,6 +83,9 @@ public class MapTests : GameTest
 		Assert.False(Find("estrella3").GetComponent<SpriteRenderer>().enabled);
 		Touch("MenuCube");
 		Assert.Equal("BonusR", Scene);
+		Load("LevelSelectionMundo2");
+		Touch("MenuCube");
+		Assert.Equal("ExpFire", Scene);
 	}
 
 	[Fact]

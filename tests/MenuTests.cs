@@ -71,11 +71,15 @@ public class MenuTests : GameTest
 		Touch("BotonEasy");
 		Assert.Equal(Difficulty.EASY, LevelConfig.GetDifficulty());
 		Assert.True(Find("BotonEasy").GetComponent<SpriteRenderer>().enabled);
+		Assert.False(Find("BotonNormal").GetComponent<SpriteRenderer>().enabled);
+		Assert.Equal("NORMAL", Find("BotonDificultadText").GetComponent<Text>().text);
 		Touch("BotonEasy");
 		Assert.Equal(Difficulty.EASY, LevelConfig.GetDifficulty());
 		Touch("BotonDificultad");
 		Assert.Equal(Difficulty.NORMAL, LevelConfig.GetDifficulty());
 		Assert.Equal("DIFÍCIL", Find("BotonDificultadText").GetComponent<Text>().text);
+		Assert.True(Find("BotonNormal").GetComponent<SpriteRenderer>().enabled);
+		Assert.False(Find("BotonEasy").GetComponent<SpriteRenderer>().enabled);
 		Touch("DIFFICULTY");
 		Assert.Equal(Difficulty.EASY, LevelConfig.GetDifficulty());
 		Assert.Equal(Color.red, Find("DIFFICULTY").GetComponent<SpriteRenderer>().color);
