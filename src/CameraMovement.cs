@@ -133,16 +133,16 @@ public class CameraMovement : MonoBehaviour
         Vector3 destination = Vector3.Lerp(transform.position, new Vector3(point.x, point.y, transform.position.z), smooth * velocityFactor * Time.deltaTime);
         if (!masive)
         {
-            background.transform.parent = transform;
             // The background moves back a fifth of the camera step, so it appears to move more
             // slowly.
             Vector3 move = (transform.position - destination) / 5.0f;
             if (background != null)
             {
+                background.transform.parent = transform;
                 background.transform.position += move;
             }
         }
-        else
+        else if (background != null)
         {
             background.transform.parent = transform.parent;
         }

@@ -42,7 +42,7 @@ public static class DificultadLocalDic
         {
             dificultadDictionary.Add(SystemLanguage.Spanish.ToString(), new DificultadLocal("DIFÍCIL", "NORMAL"));
             dificultadDictionary.Add(SystemLanguage.English.ToString(), new DificultadLocal("HARD", "NORMAL"));
-            dificultadDictionary.Add(SystemLanguage.French.ToString(), new DificultadLocal("DIFFICILE", "FACILE"));
+            dificultadDictionary.Add(SystemLanguage.French.ToString(), new DificultadLocal("DIFFICILE", "NORMAL"));
             dificultadDictionary.Add(SystemLanguage.Portuguese.ToString(), new DificultadLocal("DÍFICIL", "NORMAL"));
             dificultadDictionary.Add(SystemLanguage.Italian.ToString(), new DificultadLocal("DIFFICILE", "NORMALE"));
             dificultadDictionary.Add(SystemLanguage.German.ToString(), new DificultadLocal("SCHWER", "NORMAL"));

@@ -46,8 +46,10 @@ public class HUDFPS : MonoBehaviour
 
     void Update ()
     {
+        // A paused game (time scale zero) has no frame delta, so it adds no sample.
+        if (Time.deltaTime == 0) return;
         timeleft -= Time.deltaTime;
-        // Scaled by timeScale, so a paused game adds nothing and slow motion reads as lower FPS.
+        // deltaTime is scaled by timeScale, so this is the real frame rate at any game speed.
         accum += Time.timeScale/Time.deltaTime;
         ++frames;
 

@@ -95,22 +95,21 @@ public class MenuCubeD : MonoBehaviour
 
     /// <summary>
     /// The isEnabled argument can only turn playable on, never off. The early return stops a repeat
-    /// chain through a node that was already decorated and is neither completed nor enabled.
+    /// chain through a node that was already decorated, unless this call makes it playable.
     /// </summary>
     public void Decorate(bool isEnabled)
     {
+        bool wasPlayable = playable;
         if (!playable)
         {
             playable = isEnabled;
         }
 
-        if (decorated && !completed && !isEnabled)
+        if (decorated && (wasPlayable || !isEnabled))
         {
             return;
         }
         decorated = true;
-        // BuidDot runs every time this method gets past the early return, so two incoming paths
-        // can decorate and animate a node twice.
         StartCoroutine(BuidDot());
     }
     

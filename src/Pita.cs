@@ -19,9 +19,8 @@ public class Pita : OverPlanet {
     {
         if (transform.GetChild(childnumber).gameObject.activeSelf)
         {
-            // yield return does not end the coroutine, so an active child is still reactivated and
-            // gets a new timer.
-            yield return true;
+            // A child already shown keeps the timer it has.
+            yield break;
         }
         transform.GetChild(childnumber).gameObject.SetActive(true);
         yield return new WaitForSeconds(Random.Range(0.8f, 4.0f));

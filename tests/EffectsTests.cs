@@ -114,6 +114,14 @@ public class EffectsTests : GameTest
 		Hold(1300, 1500, 1.5f);
 		Engine.Run(2);
 		Assert.NotEqual(0f, Find("MainCamera").transform.eulerAngles.z);
+
+		// A scene with no background still has a camera that follows the player.
+		LevelConfig.LoadLevel("Level1");
+		Find("Background").tag = "Untagged";
+		Engine.Run(3);
+		Hold(1300, 1500, 1.5f);
+		Engine.Run(1);
+		Assert.True(Vector3.Distance(Camera.transform.position.IgnoreZ(), Find("Player").transform.position.IgnoreZ()) < 2);
 	}
 
 	[Fact]
@@ -155,6 +163,11 @@ public class EffectsTests : GameTest
 		Assert.Equal("60 FPS", Find("FPS").GetComponent<Text>().text);
 		Assert.Equal("Level1", Find("LevelName").GetComponent<Text>().text);
 		Assert.Equal(30, Application.targetFrameRate);
+		Find("PauseButton").SendMessage("Pause");
+		Engine.Step(30);
+		Find("PauseButton").SendMessage("Play");
+		Engine.Run(1);
+		Assert.Equal("60 aFPS D:0", Find("Velocity").GetComponent<Text>().text);
 		Engine.Run(30);
 		LevelConfig.LoadLevel("LevelSelectionN");
 		Assert.Contains("[analytics] AverageFPS level=World 1 - Level1", Output);
