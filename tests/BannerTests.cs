@@ -6,7 +6,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 15: the banner fed by the message server (its stand-in, reached as a proxy).</summary>
+/// <summary>The banner fed by the message server (its stand-in, reached as a proxy).</summary>
 public class BannerTests : GameTest
 {
 	/// <summary>Serves the JSON on the proxy port, loads Wellcome and waits for ConfigurableText.</summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 17 and the level set-up of job 9: effects, the camera and LevelSpecifics.</summary>
+/// <summary>Effects, the camera and LevelSpecifics.</summary>
 public class EffectsTests : GameTest
 {
 	static int Count(string name) { return Engine.Objects.Count(g => g.name == name); }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 9 to 12: playing a level, its hazards, the pause and end menus, completing it.</summary>
+/// <summary>Playing a level, its hazards, the pause and end menus, completing it.</summary>
 public class LevelTests : GameTest
 {
 	static Player Player { get { return Find("Player").GetComponent<Player>(); } }

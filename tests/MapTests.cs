@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 5 to 8: the world maps, entering a level, the tutorials and intro, the credits.</summary>
+/// <summary>The world maps, entering a level, the tutorials and intro, the credits.</summary>
 public class MapTests : GameTest
 {
 	static int Count(string name) { return Engine.Objects.Count(g => g.name == name); }

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 4, 13, 14 and 16: the welcome screen and what its buttons do.</summary>
+/// <summary>The welcome screen and what its buttons do.</summary>
 public class MenuTests : GameTest
 {
 	[Fact]

@@ -3,7 +3,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 18: the progress data and the helpers the jobs rest on.</summary>
+/// <summary>The progress data and the helpers beneath them.</summary>
 public class ProgressDataTests : GameTest
 {
 	[Fact]
