@@ -251,15 +251,15 @@ public class Utils
 		Debug.Log ("Atomizer is disabled");
 	}
 	/// <summary>
-	/// Despite the variable names, the output is minutes:seconds with fractions dropped. Example:
-	/// 125.7 gives "02:05". Times of 100 minutes or more print three digits.
+	/// The output is minutes:seconds with fractions dropped. Example: 125.7 gives "02:05". Times
+	/// of 100 minutes or more print three digits.
 	/// </summary>
 	public static string FormatTime (float timecount)
 	{
-		float seconds = Mathf.Floor (timecount / 60); 
-		float miliseconds = Mathf.Floor (timecount % 60); 
+		float minutes = Mathf.Floor (timecount / 60); 
+		float seconds = Mathf.Floor (timecount % 60); 
 		
-		string result = string.Format ("{0:00}:{1:00}", seconds, miliseconds);
+		string result = string.Format ("{0:00}:{1:00}", minutes, seconds);
 		
 		return result;
 

@@ -125,24 +125,24 @@ public class VisualUtils
 	}
 
 	public static void ChangeBackgroundColor() {
-		GameObject gameOBject = GameObject.Find ("QuadgroundQuad");
-		if (gameOBject == null) {
+		GameObject backgroundQuad = GameObject.Find ("QuadgroundQuad");
+		if (backgroundQuad == null) {
 			return;
 		}
-		Color32 pick = new Color32((byte)255,(byte)255,(byte)255,(byte)255);
+		Color32 pick = new Color32(255,255,255,255);
 		// Range yields 0 to 5: values 0 to 2 keep white (1 in 2), 3 gives the first blue, 4 the
 		// second blue, and 5 orange (1 in 6 each).
 		int random = UnityEngine.Random.Range (0, 6);
 		if (random > 2) {
-			pick = new Color32 ((byte)54, (byte)230, (byte)255, (byte)255);
+			pick = new Color32 (54, 230, 255, 255);
 		}
 		if (random > 3) {
-			pick = new Color32 ((byte)73, (byte)210, (byte)255, (byte)255);
+			pick = new Color32 (73, 210, 255, 255);
 		}
 		if (random > 4) { 
-			pick = new Color32 ((byte)255,(byte)168,(byte)58,(byte)255);
+			pick = new Color32 (255,168,58,255);
 		}
-		gameOBject.GetComponent<Renderer> ().materials [0].color = pick;
+		backgroundQuad.GetComponent<Renderer> ().materials [0].color = pick;
 	}
 
 
@@ -222,8 +222,8 @@ public class VisualUtils
 			img.CrossFadeAlpha (0, time, true);
 		}
 		Text[] texts = go.GetComponentsInChildren<Text> ();
-		foreach (Text img in texts) {
-			img.CrossFadeAlpha (0, time, true);
+		foreach (Text text in texts) {
+			text.CrossFadeAlpha (0, time, true);
 		}
 	}
 	
@@ -241,8 +241,8 @@ public class VisualUtils
 			img.CrossFadeAlpha (1, time, true);
 		}
 		Text[] texts = go.GetComponentsInChildren<Text> ();
-		foreach (Text img in texts) {
-			img.CrossFadeAlpha (1, time, true);
+		foreach (Text text in texts) {
+			text.CrossFadeAlpha (1, time, true);
 		}
 	}
 

@@ -53,15 +53,15 @@ public class iCloudUtils : MonoBehaviour {
 			return;
 		}
 		Debug.Log ("iCloud merge data");
-		float data2 = PlayerPrefs.GetInt (data.key, -1);
+		float localValue = PlayerPrefs.GetInt (data.key, -1);
 		// The higher star count wins on each side. Cloud floats are rounded when stored locally,
 		// and equal values change nothing.
-		if (data.floatValue > data2) {
+		if (data.floatValue > localValue) {
 			Debug.Log("Better in cloud, update local" + data.key + " - " + data.floatValue);
 			PlayerPrefs.SetInt (data.key, Mathf.RoundToInt (data.floatValue));
-		} else if (data2 > data.floatValue) {
-			Debug.Log("Better local, update cloud" + data.key + " - " + data2);
-			iCloudManager.instance.setFloat(data.key, data2);
+		} else if (localValue > data.floatValue) {
+			Debug.Log("Better local, update cloud" + data.key + " - " + localValue);
+			iCloudManager.instance.setFloat(data.key, localValue);
 		}
 	}
 
