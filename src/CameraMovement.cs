@@ -192,7 +192,7 @@ public class CameraMovement : MonoBehaviour
 
     public void GoToTarget()
     {
-        transform.position = new Vector3(target.GetTarget().x, target.GetTarget().y, transform.position.z); ;
+        transform.position = new Vector3(target.GetTarget().x, target.GetTarget().y, transform.position.z);
     }
 
     public void CameraArea(bool newToArea)
@@ -201,8 +201,7 @@ public class CameraMovement : MonoBehaviour
         {
             
             // Caps the zoom at 1.2 on entering an area and restores the saved value on leaving.
-            float auxUserDefinedZoom = (userDefinedZoom == 0.0f) ? defaultZoom : userDefinedZoom;
-            this.auxUserDefinedZoom = auxUserDefinedZoom;
+            auxUserDefinedZoom = (userDefinedZoom == 0.0f) ? defaultZoom : userDefinedZoom;
 
             if (auxUserDefinedZoom > 1.2f)
             {

@@ -106,8 +106,7 @@ public static class Extensions
     /// </summary>
     public static T GetParentScript<T>(this Transform target) where T : Component
     {
-        T myComponent = (T)target.parent.gameObject.GetComponent(typeof(T));
-        return myComponent;
+        return (T)target.parent.gameObject.GetComponent(typeof(T));
     }
 
     public static Vector3 GetClosestPlanetPosition(this Transform target)

@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class GameCenterUtils : MonoBehaviour {
 
-    public GameCenterUtils()
-    {
-        
-    }
-
     static bool yaHePreguntadoNoMolestar = false;
 
     void Awake() {

@@ -7,10 +7,6 @@ using UnityEngine.Advertisements;
 /// </summary>
 public class LocalizedAds : MonoBehaviour
 {
-    public LocalizedAds()
-    {
-
-    }
     // Use this for initialization
     void Start()
     {

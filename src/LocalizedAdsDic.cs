@@ -9,15 +9,12 @@ public static class LocalizedAdsDic
 
     static LocalizedAdsDic(){
         adsDictionary = new Dictionary<string, string[]>();
-        SystemLanguage lang = SystemLanguage.English;
-        SystemLanguage lang2 = SystemLanguage.Spanish;
-        SystemLanguage lang3 = SystemLanguage.Portuguese;
         // The English entry is the same array used as the fallback, so changing one changes the
         // other.
         defaultText = new string[] { "WAIT", "WATCH AN AD", "0" };
-		adsDictionary.Add(lang.ToString(), defaultText);
-        adsDictionary.Add(lang2.ToString(), new string[] { "ESPERA", "VER UN ANUNCIO", "20" });
-        adsDictionary.Add(lang3.ToString(), new string[] { "ESPERA", "VER UM ANÚNCIO", "20"});
+		adsDictionary.Add(SystemLanguage.English.ToString(), defaultText);
+        adsDictionary.Add(SystemLanguage.Spanish.ToString(), new string[] { "ESPERA", "VER UN ANUNCIO", "20" });
+        adsDictionary.Add(SystemLanguage.Portuguese.ToString(), new string[] { "ESPERA", "VER UM ANÚNCIO", "20"});
     }
 
     /// <summary>

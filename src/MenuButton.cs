@@ -12,6 +12,10 @@ public class MenuButton : SocialUtils {
 	public MenuButtonType buttonType;
 	private Stack<string> pascuas = new Stack<string>();
 
+	/// <summary>
+	/// Append new types at the end; serialized buttons store the enum value, and inserting would
+	/// shift them.
+	/// </summary>
 	public enum MenuButtonType {
 		PLAY,
 		RELOAD,
@@ -34,12 +38,6 @@ public class MenuButton : SocialUtils {
 		DIFFICULTY,
 		TUTORIAL_TO_LEVEL,
 		DEBUG_FORCE_30_FPS}
-
-	/// <summary>
-	/// Append new types at the end; serialized buttons store the enum value, and inserting would
-	/// shift them.
-	/// </summary>
-	;
 
 	// Use this for initialization
 	void Start () {
